@@ -23,6 +23,28 @@ public class DailyBonusButton : MonoBehaviour
     {
         Instance = this;
         secondsInDay = 86400;    
+        udpateTime = 1;
+    }
+
+    /// <summary>
+    /// Once a second: when the clock has passed the timer, the watches come back and the timer
+    /// moves a day on.
+    /// </summary>
+    void Update()
+    {
+        if (currTime > 0)
+        {
+            currTime -= Time.deltaTime;
+            return;
+        }
+        currTime = udpateTime;
+        long now = System.DateTimeOffset.Now.ToUnixTimeSeconds();
+        if (now >= GameManager.Stats.DailyRubiesSecondTimer)
+        {
+            GameManager.Stats.WatchCountForRubyRuby = ADSManager.Instance.MaxWatchAdsRuby;
+            GameManager.Stats.DailyRubiesSecondTimer = now + secondsInDay;
+        }
+        RecalcAvailable();
     }
 
     [SerializeField]

@@ -287,16 +287,16 @@ public class RunControl : MonoBehaviour {
 			StartCoroutine(startGolem());
 		}
 
-		// Middle is tested first, so Hard is reached only if hardPoint is below middlePoint.
-		if(GameManager.Stats.Points > middlePoint)
+		// Hard is tested first, so Middle holds only between middlePoint and hardPoint.
+		if(GameManager.Stats.Points > hardPoint)
 		{
-			lvlSkill = DifficultyLevel.Middle;
+			lvlSkill = DifficultyLevel.Hard;
 		}
 		else
 		{
-			if(GameManager.Stats.Points > hardPoint)
+			if(GameManager.Stats.Points > middlePoint)
 			{
-				lvlSkill = DifficultyLevel.Hard;
+				lvlSkill = DifficultyLevel.Middle;
 			}
 		}
 

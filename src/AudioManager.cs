@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the inspector's sounds by name, each through its own AudioSource, and the game or menu
+/// music.
+/// </summary>
+public class AudioManager : MonoBehaviour
+{
+    public static AudioManager Instance;
+
+    [SerializeField]
+    Sounds[] sounds;
+    [SerializeField]
+    AudioSource music;
+    [SerializeField]
+    AudioClip gameMusic;
+    [SerializeField]
+    AudioClip menuMusic;
+
+    void Awake()
+    {
+        Instance = this;
+        for (int i = 0; i < sounds.Length; i++)
+        {
+            sounds[i].Source = gameObject.AddComponent<AudioSource>();
+            sounds[i].Source.loop = sounds[i].Loop;
+            sounds[i].Source.clip = sounds[i].Clips[0];
+        }
+    }
+
+    Sounds find(string name)
+    {
+        return System.Array.Find(sounds, (s) => { return s.Name == name; });
+    }
+
+    public void PlayConstantSound(string name)
+    {
+        Sounds sound = find(name);
+        sound.Source.Play();
+    }
+
+    public void PlayRandomSound(string name)
+    {
+        Sounds sound = find(name);
+        sound.Source.clip = sound.Clips[Random.Range(0, sound.Clips.Length)];
+        sound.Source.Play();
+    }
+
+    public void PlayMusic(bool inGame)
+    {
+        music.clip = inGame ? gameMusic : menuMusic;
+        music.loop = true;
+        music.Play();
+    }
+
+    public void StopMusic()
+    {
+        music.Stop();
+    }
+}

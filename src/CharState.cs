@@ -1,0 +1,8 @@
+public enum CharState
+{
+    Idle,
+    Run,
+    Jump,
+    Death,
+    Disabled
+}

@@ -1,0 +1,7 @@
+public enum DifficultyLevel
+{
+    Light,
+    Easy,
+    Middle,
+    Hard
+}

@@ -1,0 +1,8 @@
+public enum GameState
+{
+    Common,
+    Menu,
+    MobMenu,
+    Freerun,
+    Mission
+}

@@ -1,0 +1,7 @@
+public enum GameTransition
+{
+    Start,
+    Restart,
+    Continue,
+    GameOver
+}

@@ -1,0 +1,8 @@
+public enum LevelType
+{
+    Freerun,
+    Mission,
+    Start,
+    Tutorial,
+    Menu
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Tile : MonoBehaviour
+{
+    public TileEnum typeOfTile;
+}
