@@ -79,7 +79,8 @@ namespace UnityEngine
             Engine.FillSerialized(c);
             components.Add(c);
             Engine.components.Add(c);
-            if (!Engine.loading && activeInHierarchy) Engine.Awake(c);
+            if (c is MonoBehaviour) Engine.behaviours.Add((MonoBehaviour)c);
+            if (!Engine.loading && transform != null && activeInHierarchy) Engine.Awake(c);
             return c;
         }
 
