@@ -53,10 +53,11 @@ public static class Play
         foreach (char c in sides) Tap(c == 'R' ? "right" : "left");
     }
 
-    /// <summary>The safe path of free-run and mission levels: right, left, right, ...</summary>
-    public static void Walk(int steps)
+    /// <summary>The safe path of free-run and mission levels from the start: right, left, right, ...;
+    /// from names the steps already taken.</summary>
+    public static void Walk(int steps, int from = 0)
     {
-        for (int i = 0; i < steps; i++) Tap(i % 2 == 0 ? "right" : "left");
+        for (int i = from; i < from + steps; i++) Tap(i % 2 == 0 ? "right" : "left");
     }
 
     public static GameObject Obj(string name)
