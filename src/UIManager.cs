@@ -412,6 +412,7 @@ public class UIManager : MonoBehaviour
             // Nothing to show when energy is full or unlimited.
             if ((GameManager.Stats.MaxEnergy == GameManager.Stats.Energy) || GameManager.Stats.CheckUnlimEnergy())
                 return;
+            energyTimerText.text = GameManager.Stats.TimeToRestoreEnergy.ToString(@"mm\:ss");
             energyTimePanel.SetActive(true);
             showEnergyCoroutine = StartCoroutine(closeEnergyTimer());
         }

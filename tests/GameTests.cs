@@ -136,6 +136,7 @@ public class GameTests
         Assert.Equal("4", Text("Energy"));
         Run("call UIManager.ShowEnergyTime");
         Assert.True(Shown("EnergyTimePanel"));
+        Assert.Matches("0[45]:[0-9]{2}", Text("EnergyTimer"));
         Run("frames 190");
         Assert.False(Shown("EnergyTimePanel"));
     }

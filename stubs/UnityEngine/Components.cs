@@ -324,7 +324,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
+        public bool playOnAwake;
         public bool isPlaying;
+
+        void OnEnable()
+        {
+            if (playOnAwake) Play();
+        }
+
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
