@@ -238,7 +238,7 @@ namespace UnityEngine
             Physics.pairs.Clear();
             Animation.scheduled.Clear();
             Input.Reset();
-            Application.OpenedURLs.Clear(); Application.QuitRequested = false;
+            Application.OpenedURLs.Clear(); Application.QuitRequested = false; Handheld.Vibrations = 0;
             Social.Reset();
             frame = 0; Time.time = 0; Time.timeScale = 1f;
             foreach (Action reset in resets) reset();
