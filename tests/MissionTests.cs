@@ -119,8 +119,8 @@ public class MissionTests
         Walk(25);
         Run("frames 60");
         Assert.True(Shown("MissionCompleteScreen"));
-        Assert.Equal(22, GameManager.Stats.Ruby);
-        Assert.Equal("+22", Text("Summary"));
+        Assert.Equal(20, GameManager.Stats.Ruby);
+        Assert.Equal("+20", Text("Summary"));
         Assert.Equal(3, Engine.FindAll<Image>().Count(i => i.name.StartsWith("Star") && i.enabled));
         Assert.Contains(GameManager.Stats.LevelProgress["Desert"], l => l.LevelNumber == 2);
         Assert.Equal(3, GameManager.Stats.LevelProgress["Desert"].Single(l => l.LevelNumber == 1).Stars);
