@@ -23,7 +23,6 @@ public class AudioManager : MonoBehaviour
         for (int i = 0; i < sounds.Length; i++)
         {
             sounds[i].Source = gameObject.AddComponent<AudioSource>();
-            sounds[i].Source.loop = sounds[i].Loop;
             sounds[i].Source.clip = sounds[i].Clips[0];
         }
     }

@@ -18,7 +18,6 @@ public class Sounds
 
     public string Name;
     public AudioClip[] Clips;
-    public bool Loop;
     [HideInInspector]
     public AudioSource Source;
 }
