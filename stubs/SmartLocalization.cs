@@ -26,7 +26,7 @@ namespace SmartLocalization
         {
             get
             {
-                if (instance == null || instance.gameObject.transform == null || !Engine.Objects.Contains(instance.gameObject))
+                if (instance == null || !Engine.Objects.Contains(instance.gameObject))
                 {
                     instance = new GameObject("LanguageManager").AddComponent<LanguageManager>();
                     instance.ChangeLanguage(defaultCode);

@@ -352,7 +352,6 @@ namespace UnityEngine
         internal static readonly List<Tuple<float, Behaviour, string>> scheduled = new List<Tuple<float, Behaviour, string>>();
         public bool playAutomatically;
         public AnimationEvent[] events;
-        public bool isPlaying;
 
         void OnEnable()
         {
@@ -362,13 +361,11 @@ namespace UnityEngine
         public void Play()
         {
             Stop();
-            isPlaying = true;
             foreach (AnimationEvent e in events) schedule(this, e);
         }
 
         public void Stop()
         {
-            isPlaying = false;
             scheduled.RemoveAll(s => s.Item2 == this);
         }
 
@@ -418,12 +415,6 @@ namespace UnityEngine
             bools.TryGetValue(id, out old);
             bools[id] = value;
             if (value && !old) fire(id);
-        }
-
-        public bool GetBool(int id)
-        {
-            bool value;
-            return bools.TryGetValue(id, out value) && value;
         }
 
         void fire(int id)

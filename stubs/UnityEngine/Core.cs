@@ -226,7 +226,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         /// <summary>Resets of the other stand-ins' static state (ads, sign-in, notifications).</summary>
-        public static readonly List<Action> resets = new List<Action>();
+        internal static readonly List<Action> resets = new List<Action>();
         internal static int frame;
         internal static bool loading;
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
