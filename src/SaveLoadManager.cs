@@ -49,20 +49,23 @@ public class SaveLoadManager : MonoBehaviour
 
     void Update()
     {
-        restoreEnergy();
+        if (restoreEnergy())
+        {
+            Save();
+        }
     }
 
     /// <summary>
     /// While energy is full the interval starts now; below it, each whole interval since EnergyTime
-    /// gives one point back.
+    /// gives one point back. Returns whether any came back.
     /// </summary>
-    void restoreEnergy()
+    bool restoreEnergy()
     {
         StatsManager stats = GameManager.Stats;
         if (stats.Energy >= stats.MaxEnergy)
         {
             stats.EnergyTime = DateTime.Now;
-            return;
+            return false;
         }
         bool restored = false;
         while (stats.Energy < stats.MaxEnergy && stats.TimeToRestoreEnergy <= TimeSpan.Zero)
@@ -71,10 +74,7 @@ public class SaveLoadManager : MonoBehaviour
             stats.EnergyTime = stats.EnergyTime.AddMinutes(MinForRespawnEnergy);
             restored = true;
         }
-        if (restored)
-        {
-            Save();
-        }
+        return restored;
     }
 
     public void Save()

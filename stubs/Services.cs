@@ -21,9 +21,10 @@ namespace UnityEngine.Advertisements
         public static ShowResult Result = ShowResult.Finished;
         public static readonly List<string> Shown = new List<string>();
 
-        static Advertisement()
+        internal static void Reset()
         {
-            Engine.resets.Add(() => { Result = ShowResult.Finished; Shown.Clear(); });
+            Result = ShowResult.Finished;
+            Shown.Clear();
         }
 
         public static bool IsReady(string placementId) { return true; }
@@ -62,11 +63,6 @@ public static class LocalNotification
     public enum NotificationExecuteMode { Inexact, Exact, ExactAndAllowWhileIdle }
 
     public static readonly Dictionary<int, string> Pending = new Dictionary<int, string>();
-
-    static LocalNotification()
-    {
-        Engine.resets.Add(Pending.Clear);
-    }
 
     public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor, string bigIcon, bool sound, bool vibrate, bool lights, NotificationExecuteMode executeMode)
     {

@@ -16,7 +16,7 @@ namespace SmartLocalization
     {
         const string folder = "Localization";
         const string defaultCode = "en-US";
-        static LanguageManager instance;
+        internal static LanguageManager instance;
         Dictionary<string, string> texts = new Dictionary<string, string>();
 
         public SmartCultureInfo CurrentlyLoadedCulture { get; private set; }
@@ -26,7 +26,7 @@ namespace SmartLocalization
         {
             get
             {
-                if (instance == null || !Engine.Objects.Contains(instance.gameObject))
+                if (instance == null)
                 {
                     instance = new GameObject("LanguageManager").AddComponent<LanguageManager>();
                     instance.ChangeLanguage(defaultCode);

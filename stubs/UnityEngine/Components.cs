@@ -80,14 +80,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
 
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                Rigidbody body = GetComponentInParent<Rigidbody>();
-                return body;
-            }
-        }
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal virtual Vector3 min { get { return transform.position; } }
         internal virtual Vector3 max { get { return transform.position; } }
@@ -160,15 +153,15 @@ namespace UnityEngine
         /// because a collider was disabled or deactivated is dropped without OnTriggerExit.</summary>
         internal static void Step()
         {
-            List<Collider> live = Engine.FindAll<Collider>().Where(c => c.live).ToList();
+            Dictionary<Collider, Rigidbody> live = Engine.FindAll<Collider>().Where(c => c.live).ToDictionary(c => c, c => c.attachedRigidbody);
             HashSet<Tuple<Collider, Collider>> now = new HashSet<Tuple<Collider, Collider>>();
-            foreach (Collider a in live)
+            foreach (KeyValuePair<Collider, Rigidbody> a in live)
             {
-                Rigidbody body = a.attachedRigidbody;
+                Rigidbody body = a.Value;
                 if (body == null || !body.detectCollisions) continue;
-                foreach (Collider b in live)
-                    if (b != a && b.attachedRigidbody != body && overlap(a, b) && !now.Contains(Tuple.Create(b, a)))
-                        now.Add(Tuple.Create(a, b));
+                foreach (KeyValuePair<Collider, Rigidbody> b in live)
+                    if (b.Key != a.Key && b.Value != body && overlap(a.Key, b.Key) && !now.Contains(Tuple.Create(b.Key, a.Key)))
+                        now.Add(Tuple.Create(a.Key, b.Key));
             }
             foreach (Tuple<Collider, Collider> p in now)
                 send(p, pairs.Contains(p) || pairs.Contains(Tuple.Create(p.Item2, p.Item1)) ? "OnTriggerStay" : "OnTriggerEnter");

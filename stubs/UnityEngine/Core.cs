@@ -225,8 +225,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
-        /// <summary>Resets of the other stand-ins' static state (ads, sign-in, notifications).</summary>
-        internal static readonly List<Action> resets = new List<Action>();
         internal static int frame;
         internal static bool loading;
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
@@ -240,8 +238,10 @@ namespace UnityEngine
             Input.Reset();
             Application.OpenedURLs.Clear(); Application.QuitRequested = false; Handheld.Vibrations = 0;
             Social.Reset();
+            Advertisements.Advertisement.Reset();
+            LocalNotification.Pending.Clear();
+            SmartLocalization.LanguageManager.instance = null;
             frame = 0; Time.time = 0; Time.timeScale = 1f;
-            foreach (Action reset in resets) reset();
         }
 
         /// <summary>While loading, components wait for Load to get Awake, as in a scene file.</summary>
