@@ -21,7 +21,7 @@ public class GameTests
         Assert.Equal("en-US", GameManager.Stats.LanguageCode);
         Assert.Equal(new[] { 3, 3, 3, 3 }, LevelManager.Instance.Levels.Select(l => l.Count));
         Assert.Equal(3, LevelManager.Instance.MissionLevels["Jungle"].Count);
-        Assert.True(LevelManager.Instance.MenuLevels[0].gameObject.activeSelf);
+        Assert.Equal(new[] { 0f, -10f, -20f, -30f }, LevelManager.Instance.MenuLevels.Where(l => l.gameObject.activeSelf).Select(l => l.Transform.position.z));
         Assert.True(Shown("MainMenuScreen"));
         Assert.Equal("5", Text("Energy"));
         GameManager.Stats.Ruby = 7;
@@ -44,6 +44,8 @@ public class GameTests
         Walk(22, 23);
         Assert.Equal(45, GameManager.Stats.Points);
         Assert.Equal("45", Text("PointText"));
+        Assert.True(GameManager.Stats.CurrentBrokenRuby > 0);
+        Assert.Equal(GameManager.Stats.CurrentBrokenRuby.ToString(), Text("RubyText"));
         Assert.Equal(new Vector3(2, 0, -43), Hero);
         Assert.Contains(Engine.FindAll<Level>(), l => l.gameObject.activeInHierarchy && l.Lvl == DifficultyLevel.Hard);
         Assert.True(Engine.FindAll<Level>().Count(l => l.gameObject.activeInHierarchy && l.Lvl != DifficultyLevel.Light) <= 3);
@@ -89,7 +91,7 @@ public class GameTests
         Assert.False(GameManager.Instance.IsPause);
         Run("frames 600");
         Assert.True(Shown("MissionSaveScreen"));
-        Run("call SaveWindow.Decline");
+        Run("press MissionSaveScreenClose");
         Assert.Equal(30, GameManager.Stats.Record);
         Assert.Equal(30, Social.Scores.Values.Single());
         Assert.True(Shown("EndFreerunScreen"));
@@ -114,6 +116,9 @@ public class GameTests
         Assert.Equal(5, GameManager.Stats.Ruby);
         Assert.Equal(2, GameManager.Stats.BrokenRuby);
         Assert.Equal("2", Text("FinalRuby"));
+        Run("press EndFreerunScreenClose");
+        Assert.False(Shown("EndFreerunScreen"));
+        Assert.True(Shown("MainMenuScreen"));
     }
 
     [Fact]
@@ -124,11 +129,13 @@ public class GameTests
         Run("call GameManager.StartFreerun");
         Assert.Equal(GameState.Common, GameManager.Instance.IsGame);
         Assert.True(Shown("RestoreEnergyScreen"));
-        Run("press RestoreEnergyBtn");
-        Assert.Equal(2, GameManager.Stats.Energy);
         Advertisement.Result = ShowResult.Skipped;
         Run("press RestoreEnergyBtn");
+        Assert.Equal(0, GameManager.Stats.Energy);
+        Advertisement.Result = ShowResult.Finished;
+        Run("call GameManager.StartFreerun", "press RestoreEnergyBtn", "press RestoreEnergyBtn");
         Assert.Equal(2, GameManager.Stats.Energy);
+        Assert.False(Shown("RestoreEnergyScreen"));
         GameManager.Stats.EnergyTime = DateTime.Now.AddMinutes(-25);
         Run("frames 1");
         Assert.Equal(4, GameManager.Stats.Energy);
@@ -193,7 +200,7 @@ public class GameTests
         Assert.Equal("Score: 1", Text("PauseScore"));
         Tap("left");
         Assert.Equal(new Vector3(2, 0, 1), Hero);
-        Run("call GameManager.Pause false");
+        Run("press PauseScreenClose");
         Tap("left");
         Assert.Equal(new Vector3(3, 0, 0), Hero);
     }

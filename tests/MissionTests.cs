@@ -10,7 +10,9 @@ public class MissionTests
     static void mission(int level, int rubies = 0)
     {
         Veteran(rubies, Enumerable.Range(1, level).ToArray());
-        Run("call GameManager.StartMission Desert " + level, "call UIManager.SkipTutor");
+        Run("call GameManager.StartMission Desert " + level);
+        Assert.True(Shown("MissionTutorScreen"));
+        Run("press MissionTutorScreenClose");
     }
 
     static bool dead(int frames = 200)
@@ -61,8 +63,6 @@ public class MissionTests
         Assert.Equal(12, GameManager.Stats.Points);
         Assert.Equal(9, GameManager.Stats.CurrentRuby);
         Assert.Equal("9", Text("RubyText"));
-        Tap("left");
-        Assert.Equal(1, GameManager.Stats.CurrentBrokenRuby);
         mission(1);
         Walk(10);
         Tap("left");
@@ -78,7 +78,7 @@ public class MissionTests
         Taps("RLL");
         Assert.True(dead());
         Assert.Equal("5", Text("RubyForRespawn"));
-        Run("call SaveWindow.ContinueForRuby", "frames 30");
+        Run("press RubyContinueBtn", "frames 30");
         Assert.Equal(0, GameManager.Stats.Ruby);
         Assert.Equal(new Vector3(3, 0, 0), Hero);
         Assert.True(Obj("Sphere").GetComponent<MeshRenderer>().enabled);
@@ -87,9 +87,11 @@ public class MissionTests
         Taps("RR");
         Assert.False(dead(100));
         Assert.True(dead(200));
-        Run("call SaveWindow.ContinueForRuby");
+        Run("press RubyContinueBtn");
         Assert.True(Shown("NeedGoldScreen"));
-        Run("call UIManager.OkBtn false", "call SaveWindow.Decline");
+        Run("press NeedGoldScreenClose");
+        Assert.True(Shown("MissionSaveScreen"));
+        Run("press MissionSaveScreenClose");
         Assert.True(Shown("MenuScreen"));
         Assert.Equal(GameState.Menu, GameManager.Instance.IsGame);
         NoErrors();
@@ -115,7 +117,6 @@ public class MissionTests
     {
         mission(1);
         Assert.Equal("Level 2", Text("LevelText"));
-        Assert.True(Shown("MissionTutorScreen"));
         Walk(25);
         Run("frames 60");
         Assert.True(Shown("MissionCompleteScreen"));
@@ -157,7 +158,9 @@ public class MissionTests
         Assert.Equal(stars, GameManager.Stats.LevelProgress["Desert"].Single(l => l.LevelNumber == 1).Stars);
         Assert.Equal(paid, GameManager.Stats.Ruby);
         Assert.Equal(stars > 0, GameManager.Stats.LevelProgress["Desert"].Any(l => l.LevelNumber == 2));
-        Run("call GameManager.RestartMission", "call UIManager.SkipTutor");
+        Run("press MissionCompleteScreenClose");
+        Assert.Equal(GameState.Menu, GameManager.Instance.IsGame);
+        Run("call GameManager.StartMission Desert 1", "press MissionTutorScreenClose");
         GameManager.Stats.CurrentRuby = rubies + 2;
         Run("call GameManager.MissionComplete");
         Assert.Equal(rubies + 2, GameManager.Stats.Ruby);
