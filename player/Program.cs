@@ -1,11 +1,13 @@
 // The stand-in player: builds the game or the editor scene, then runs frames and takes typed
 // commands from standard input, one a line (see README).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -95,13 +97,14 @@ public static class Program
         return result == null ? "" : result.ToString();
     }
 
-    /// <summary>What a player would see: active screens, active texts and the stats.</summary>
+    /// <summary>What a player would see: active screens, what the active objects show and the stats.</summary>
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("screens: " + string.Join(", ", Scene.Screens.Where(s => s.activeInHierarchy).Select(s => s.name)));
-        foreach (Text t in Engine.FindAll<Text>().Where(t => t.enabled && t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text)))
-            sb.AppendLine("  " + (t.name == "Text" ? t.transform.parent.name : t.name) + ": " + t.text.Replace("\n", " "));
+        foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
+            foreach (string line in shows(o))
+                sb.AppendLine("  " + (o.name == "Text" || o.name == "Stars" ? o.transform.parent.name : o.name) + ": " + line);
         if (GameManager.Instance != null)
         {
             StatsManager s = GameManager.Stats;
@@ -112,5 +115,27 @@ public static class Program
         foreach (string e in Engine.Errors) sb.AppendLine().Append("error: " + e.Split('\n')[0]);
         Engine.Errors.Clear();
         return sb.ToString().TrimEnd();
+    }
+
+    /// <summary>An object's text, its image's sprite and a fill below 1, the stars shown among its
+    /// children and a button that is not interactable, a line each.</summary>
+    static IEnumerable<string> shows(GameObject o)
+    {
+        Text t = o.GetComponent<Text>();
+        if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) yield return t.text.Replace("\n", " ");
+        Image i = o.GetComponent<Image>();
+        if (i != null && i.enabled && i.sprite != null) yield return "sprite " + i.sprite.name;
+        if (i != null && i.enabled && i.fillAmount < 1) yield return "fill " + i.fillAmount.ToString("0.##");
+        int stars = Enumerable.Range(0, o.transform.childCount).Select(o.transform.GetChild).Count(star);
+        if (stars > 0) yield return "stars " + stars;
+        Button b = o.GetComponent<Button>();
+        if (b != null && !b.interactable) yield return "not interactable";
+    }
+
+    /// <summary>A star (Star0, Star1 ...) is shown when active and its image, if it has one, enabled.</summary>
+    static bool star(Transform s)
+    {
+        Image i = s.GetComponent<Image>();
+        return Regex.IsMatch(s.name, "^Star[0-9]$") && s.gameObject.activeSelf && (i == null || i.enabled);
     }
 }

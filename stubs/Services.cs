@@ -57,7 +57,8 @@ namespace GooglePlayGames
     }
 }
 
-/// <summary>The device's notification scheduler: notifications are kept by id until cancelled.</summary>
+/// <summary>The device's notification scheduler: notifications are kept by id until cancelled; each
+/// one set and each pending one cancelled prints a line.</summary>
 public static class LocalNotification
 {
     public enum NotificationExecuteMode { Inexact, Exact, ExactAndAllowWhileIdle }
@@ -67,7 +68,11 @@ public static class LocalNotification
     public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor, string bigIcon, bool sound, bool vibrate, bool lights, NotificationExecuteMode executeMode)
     {
         Pending[id] = string.Format("{0}: {1} (in {2} s)", title, message, delay);
+        Console.WriteLine("Reminder " + id + ": " + Pending[id]);
     }
 
-    public static void CancelNotification(int id) { Pending.Remove(id); }
+    public static void CancelNotification(int id)
+    {
+        if (Pending.Remove(id)) Console.WriteLine("Reminder " + id + " cancelled");
+    }
 }

@@ -9,8 +9,6 @@ using static Play;
 
 public class GameTests
 {
-    static AudioSource sound(string clip) { return Engine.FindAll<AudioSource>().First(s => s.clip != null && s.clip.name == clip); }
-
     [Fact]
     public void LaunchMakesANewSaveBuildsAllLevelsAndShowsTheMenu()
     {
@@ -98,9 +96,8 @@ public class GameTests
         Assert.True(Shown("RateUsScreen"));
         Assert.Equal(3, GameManager.Stats.Energy);
         Assert.Equal(new Vector3(3, 0, 2), Hero);
-        Run("call GameManager.GameOver");
+        Assert.Contains("Sound MenuMusic", Printed("call GameManager.GameOver"));
         Assert.True(Shown("MenuScreen"));
-        Assert.Equal("MenuMusic", sound("MenuMusic").clip.name);
         NoErrors();
     }
 
@@ -227,11 +224,8 @@ public class GameTests
     {
         Game();
         GameManager.Stats.Energy = 3;
-        Run("pause");
-        Assert.Equal(new[] { 1, 2 }, LocalNotification.Pending.Keys.OrderBy(k => k));
-        Assert.Matches("in 120[45] s", LocalNotification.Pending[2]);
-        Run("resume", "frames 5");
-        Assert.Empty(LocalNotification.Pending);
+        Assert.Matches("^Reminder 1: .+\\s+Reminder 2: .+ \\(in 120[45] s\\)$", Printed("pause"));
+        Assert.Matches("^Reminder 1 cancelled\\s+Reminder 2 cancelled$", Printed("resume", "frames 5"));
         Assert.Equal(3, GameManager.Stats.LastAndroidNotificationId);
     }
 
@@ -262,15 +256,13 @@ public class GameTests
     }
 
     [Fact]
-    public void ButtonsClickAndRunsPlayMusic()
+    public void ButtonsClickRunsPlayMusicAndStepsSound()
     {
         Veteran();
-        Run("press CloseShopBtn");
-        Assert.False(sound("Click").isPlaying);
-        Run("call UIManager.ActivateShop", "press CloseShopBtn");
-        Assert.True(sound("Click").isPlaying);
-        Run("call GameManager.StartFreerun");
-        Assert.True(sound("GameMusic").isPlaying);
+        Assert.Equal("", Printed("press CloseShopBtn"));
+        Assert.Equal("Sound Click", Printed("call UIManager.ActivateShop", "press CloseShopBtn"));
+        Assert.Contains("Sound GameMusic", Printed("call GameManager.StartFreerun"));
+        Assert.Matches("^Sound Step[12]$", Printed("touch right", "frames 1", "release", "frames 24"));
     }
 
     [Fact]
@@ -280,7 +272,6 @@ public class GameTests
         Assert.False(Obj("Model").activeSelf);
         Run("call GameManager.StartFreerun");
         Assert.True(Obj("Model").activeSelf);
-        Run("send SkinRaider OnMouseDown");
-        Assert.Equal(Animator.StringToHash("Hi"), Obj("SkinRaider").GetComponent<Animator>().lastTrigger);
+        Assert.Equal("Trigger Hi on SkinRaider", Printed("send SkinRaider OnMouseDown"));
     }
 }

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Play;
 
@@ -121,7 +120,7 @@ public class MissionTests
         Assert.True(Shown("MissionCompleteScreen"));
         Assert.Equal(20, GameManager.Stats.Ruby);
         Assert.Equal("+20", Text("Summary"));
-        Assert.Equal(3, Engine.FindAll<Image>().Count(i => i.name.StartsWith("Star") && i.enabled));
+        Assert.Contains("MissionCompleteScreen: stars 3", Run("show"));
         Assert.Contains(GameManager.Stats.LevelProgress["Desert"], l => l.LevelNumber == 2);
         Assert.Equal(3, GameManager.Stats.LevelProgress["Desert"].Single(l => l.LevelNumber == 1).Stars);
         Run("press NextLvlButton");
@@ -169,8 +168,9 @@ public class MissionTests
         Game();
         Run("call UIManager.OpenMissionMenu");
         Assert.Equal("Desert", Text("LocationName"));
-        Assert.Equal("OpenLevel", Obj("DesertLevel1").GetComponent<Image>().sprite.name);
-        Assert.Equal("CloseLevel", Obj("DesertLevel2").GetComponent<Image>().sprite.name);
+        string shown = Run("show");
+        Assert.Contains("DesertLevel1: sprite OpenLevel", shown);
+        Assert.Contains("DesertLevel2: sprite CloseLevel", shown);
         Run("call MissionManager.NextLvl true");
         Assert.True(Shown("Jungle"));
         Assert.False(Shown("Desert"));
@@ -183,11 +183,9 @@ public class MissionTests
         GameManager.Stats.Ruby = 60;
         Run("press DesertLevel2", "press BuyLevelButton");
         Assert.Equal(10, GameManager.Stats.Ruby);
-        Assert.Equal("OpenLevel", Obj("DesertLevel2").GetComponent<Image>().sprite.name);
+        Assert.Contains("DesertLevel2: sprite OpenLevel", Run("show"));
         GameManager.Stats.LevelProgress["Desert"][0].Stars = 2;
-        Run("call MissionManager.RefreshLevelMenu");
-        Transform stars = Obj("DesertLevel1").transform.FindChild("Stars");
-        Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => stars.GetChild(i).gameObject.activeSelf));
+        Assert.Contains("DesertLevel1: stars 2", Run("call MissionManager.RefreshLevelMenu", "show"));
         Run("press DesertLevel2");
         Assert.Equal(GameState.Mission, GameManager.Instance.IsGame);
     }

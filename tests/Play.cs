@@ -42,6 +42,17 @@ public static class Play
         return output;
     }
 
+    /// <summary>Runs the commands and returns what they print, as the player's output shows it.</summary>
+    public static string Printed(params string[] commands)
+    {
+        TextWriter output = Console.Out;
+        StringWriter printed = new StringWriter();
+        Console.SetOut(printed);
+        Run(commands);
+        Console.SetOut(output);
+        return printed.ToString().Trim();
+    }
+
     public static void Tap(string side)
     {
         Run("touch " + side, "frames 1", "release", "frames 24");

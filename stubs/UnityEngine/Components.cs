@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components and services (UnityEngine): Transform, physics with
-// axis-aligned boxes, camera, input fed by the host, rendering and audio placeholders that keep
-// their state, animation events, Resources read from disk, Application and Social. Not Unity.
+// axis-aligned boxes, camera, input fed by the host, rendering placeholders that keep their state,
+// audio and Animator triggers printed as they happen, animation events, Resources read from disk,
+// Application and Social. Not Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -313,20 +314,24 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
     }
 
+    /// <summary>Nothing is heard here: each play prints its clip (none, as in Unity, plays nothing).</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake;
-        public bool isPlaying;
 
         void OnEnable()
         {
             if (playOnAwake) Play();
         }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play()
+        {
+            if (clip != null) Console.WriteLine("Sound " + clip.name);
+        }
+
+        public void Stop() { }
     }
 
     /// <summary>A clip's event as the scene sets it: the message and its delay. For an Animator, the
@@ -383,7 +388,6 @@ namespace UnityEngine
         readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
         public float speed = 1f;
         public AnimationEvent[] events;
-        public int lastTrigger;
 
         public static int StringToHash(string name)
         {
@@ -394,9 +398,10 @@ namespace UnityEngine
 
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 
+        /// <summary>Prints the trigger by the name behind its hash, as it would be seen.</summary>
         public void SetTrigger(int id)
         {
-            lastTrigger = id;
+            Console.WriteLine("Trigger " + hashes.First(h => h.Value == id).Key + " on " + name);
             fire(id);
         }
 
