@@ -23,7 +23,7 @@ public class MissionTests
     [InlineData("RLL")]       // water
     [InlineData("RLRR")]      // spikes
     [InlineData("RLRLL")]     // trap
-    [InlineData("RLRLRLRR")]  // bridge, 0.4 s after the step
+    [InlineData("RLRLRLRR")]  // stopping on the bridge, 0.4 s after the step
     [InlineData("RLRLRLRLL")] // snake
     [InlineData("RLRLRLRLRLRRR")] // standing in the scorpion's walk
     public void LethalTilesKill(string route)
@@ -55,12 +55,16 @@ public class MissionTests
         Taps("RRLRLL");
         Assert.Equal(new Vector3(3, 0, -4), Hero);
         Assert.Contains(Engine.FindAll<PoolObj>(), p => p.name == "Footprints(Clone)" && p.gameObject.activeSelf);
-        Taps("RLRR");
+        Tap("right");
+        Run("touch right", "frames 30", "release", "frames 20");
+        Assert.Equal(new Vector3(0, 0, -7), Hero);
+        Tap("left");
         Run("frames 60");
         Assert.Equal(new Vector3(3, 0, -10), Hero);
         Assert.Equal(12, GameManager.Stats.Points);
-        Assert.Equal(9, GameManager.Stats.CurrentRuby);
-        Assert.Equal("9", Text("RubyText"));
+        Assert.Equal(7, GameManager.Stats.CurrentRuby);
+        Assert.Equal("7", Text("RubyText"));
+        Assert.DoesNotContain(Engine.FindAll<FootstepsChild>(), f => f.gameObject.activeInHierarchy && f.transform.position.z > Hero.z + 4);
         Tap("left");
         Assert.Equal(1, GameManager.Stats.CurrentBrokenRuby);
         mission(1);
@@ -68,6 +72,9 @@ public class MissionTests
         Tap("left");
         Run("frames 60");
         Assert.InRange(Hero.y, 2.5f, 3.1f);
+        Run("frames 120");
+        Tap("right");
+        Assert.Equal(new Vector3(3, 0, -10), Hero);
         Assert.False(dead());
     }
 

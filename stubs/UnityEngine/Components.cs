@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components and services (UnityEngine): Transform, physics with
-// axis-aligned boxes, camera, input fed by the host, rendering and audio placeholders that keep
-// their state, animation events, Resources read from disk, Application and Social. Not Unity.
+// axis-aligned boxes, camera, input fed by the host, renderers that report leaving the camera's
+// view, audio placeholders that keep their state, animation events and position keys, Resources
+// read from disk, Application and Handheld. Not Unity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -199,6 +200,22 @@ namespace UnityEngine
         }
 
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.down); }
+
+        /// <summary>As Unity renders after LateUpdate: a live renderer whose position has left the main
+        /// camera's view sends OnBecameInvisible to its object.</summary>
+        internal static void Render()
+        {
+            Camera cam = main;
+            if (cam == null) return;
+            foreach (Renderer r in Engine.FindAll<Renderer>())
+            {
+                bool live = r.enabled && r.gameObject.activeInHierarchy;
+                Vector3 d = r.transform.position - cam.transform.position;
+                bool seen = live && Math.Abs(d.x) <= cam.orthographicSize * Screen.width / Screen.height && Math.Abs(d.z) <= cam.orthographicSize;
+                if (r.visible && live && !seen) r.gameObject.SendMessage("OnBecameInvisible");
+                r.visible = seen;
+            }
+        }
     }
 
     public static class Screen
@@ -298,10 +315,12 @@ namespace UnityEngine
         public Mesh sharedMesh;
     }
 
+    /// <summary>Not drawn; a live renderer that leaves the main camera's view sends OnBecameInvisible.</summary>
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material sharedMaterial;
+        internal bool visible;
     }
 
     public class MeshRenderer : Renderer { }
@@ -339,12 +358,25 @@ namespace UnityEngine
         public float time;
     }
 
-    /// <summary>Legacy animation: Play sends the clip's events after their delays (scaled time).</summary>
+    /// <summary>A clip curve's key as the scene sets it: at its time the child at path takes that local position.</summary>
+    [Serializable]
+    public struct PositionKey
+    {
+        public string path;
+        public float time;
+        public Vector3 localPosition;
+    }
+
+    /// <summary>Legacy animation: Play sends the clip's events after their delays (scaled time) and sets its
+    /// keys at their times; a looping clip plays again after its length.</summary>
     public class Animation : Behaviour
     {
-        internal static readonly List<Tuple<float, Behaviour, string>> scheduled = new List<Tuple<float, Behaviour, string>>();
+        internal static readonly List<Tuple<float, Behaviour, Action>> scheduled = new List<Tuple<float, Behaviour, Action>>();
         public bool playAutomatically;
         public AnimationEvent[] events;
+        public PositionKey[] keys;
+        public bool loop;
+        public float length;
 
         void OnEnable()
         {
@@ -355,6 +387,8 @@ namespace UnityEngine
         {
             Stop();
             foreach (AnimationEvent e in events) schedule(this, e);
+            foreach (PositionKey k in keys) schedule(this, k.time, () => transform.FindChild(k.path).localPosition = k.localPosition);
+            if (loop) schedule(this, length, Play);
         }
 
         public void Stop()
@@ -364,15 +398,20 @@ namespace UnityEngine
 
         internal static void schedule(Behaviour owner, AnimationEvent e)
         {
-            scheduled.Add(Tuple.Create(Time.time + e.time, owner, e.functionName));
+            schedule(owner, e.time, () => owner.gameObject.SendMessage(e.functionName));
+        }
+
+        static void schedule(Behaviour owner, float delay, Action action)
+        {
+            scheduled.Add(Tuple.Create(Time.time + delay, owner, action));
         }
 
         internal static void Run()
         {
-            foreach (Tuple<float, Behaviour, string> s in scheduled.Where(s => s.Item1 <= Time.time).ToList())
+            foreach (Tuple<float, Behaviour, Action> s in scheduled.Where(s => s.Item1 <= Time.time).ToList())
             {
                 scheduled.Remove(s);
-                if (s.Item2.enabled && s.Item2.gameObject.activeInHierarchy) s.Item2.gameObject.SendMessage(s.Item3);
+                if (s.Item2.enabled && s.Item2.gameObject.activeInHierarchy) s.Item3();
             }
         }
     }

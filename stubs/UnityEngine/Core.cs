@@ -280,6 +280,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             Animation.Run();
             foreach (MonoBehaviour m in live()) Call(m, "LateUpdate", null);
+            Camera.Render();
             foreach (Object o in destroyQueue.ToArray()) destroy(o);
             destroyQueue.Clear();
             Input.NextFrame();
