@@ -124,8 +124,11 @@ public static class Program
         Text t = o.GetComponent<Text>();
         if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) yield return t.text.Replace("\n", " ");
         Image i = o.GetComponent<Image>();
-        if (i != null && i.enabled && i.sprite != null) yield return "sprite " + i.sprite.name;
-        if (i != null && i.enabled && i.fillAmount < 1) yield return "fill " + i.fillAmount.ToString("0.##");
+        if (i != null && i.enabled)
+        {
+            if (i.sprite != null) yield return "sprite " + i.sprite.name;
+            if (i.fillAmount < 1) yield return "fill " + i.fillAmount.ToString("0.##");
+        }
         int stars = Enumerable.Range(0, o.transform.childCount).Select(o.transform.GetChild).Count(star);
         if (stars > 0) yield return "stars " + stars;
         Button b = o.GetComponent<Button>();
