@@ -328,8 +328,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float duration = 1f;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     /// <summary>Nothing is heard here: each play prints its clip (none, as in Unity, plays nothing).</summary>
