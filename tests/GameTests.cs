@@ -270,7 +270,7 @@ public class GameTests
         Assert.Equal("Sound Click", Printed("call UIManager.ActivateShop", "press CloseShopBtn"));
         Assert.Contains("Sound GameMusic", Printed("call GameManager.StartFreerun"));
         Assert.Matches("^Sound Step[12]$", Printed("touch right", "frames 1", "release", "frames 24"));
-        Veteran(0, 1, 2);
+        Veteran(0, 1);
         Assert.Contains("Sound ScorpionWalk", Printed("call GameManager.StartMission Desert 1"));
     }
 
