@@ -61,8 +61,7 @@ namespace UnityEngine.UI
     public class InputField : MonoBehaviour
     {
         public string text;
-        public bool isFocused;
-        public void Select() { isFocused = true; }
+        public void Select() { }
     }
 
     public class Toggle : MonoBehaviour

@@ -97,13 +97,12 @@ namespace UnityEngine
         internal override Vector3 max { get { return transform.position + center + size / 2; } }
     }
 
-    /// <summary>Not simulated: forces are kept, nothing moves.</summary>
+    /// <summary>Not simulated: forces move nothing.</summary>
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public bool detectCollisions = true;
-        public Vector3 force;
-        public void AddForce(Vector3 f) { force += f; }
+        public void AddForce(Vector3 f) { }
     }
 
     public static class Physics
