@@ -59,6 +59,7 @@ public static class Program
             case "send": find(w[1]).SendMessage(w[2]); return "";
             case "touch": Input.BeginTouch(w[1] == "left" ? Screen.width * 0.25f : Screen.width * 0.75f, Screen.height / 2f); return "";
             case "release": Input.EndTouches(); return "";
+            case "cancel": Input.EndTouches(TouchPhase.Canceled); return "";
             case "mouse": Input.SetMouse(float.Parse(w[1]), float.Parse(w[2]), w.Length > 3 ? int.Parse(w[3]) : -1); return "";
             case "key": Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), int.Parse(w[2])); Engine.Frames(int.Parse(w[2])); return "";
             case "scroll": Input.Scroll(float.Parse(w[1])); return "";

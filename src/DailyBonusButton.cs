@@ -52,8 +52,9 @@ public class DailyBonusButton : MonoBehaviour
 
     public void ShowADS()
     {
-        // On reaching zero watches, the timer moves forward by one day, 86400 seconds.
-        if(GameManager.Stats.WatchCountForRubyRuby == 0)
+        // The last watch, which takes the count to zero, moves the timer forward by one day, 86400
+        // seconds.
+        if(GameManager.Stats.WatchCountForRubyRuby == 1)
             GameManager.Stats.DailyRubiesSecondTimer += secondsInDay;
         ADSManager.Instance.DailyRubyBonus();
     }

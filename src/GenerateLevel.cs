@@ -172,8 +172,9 @@ public class GenerateLevel : MonoBehaviour {
         list.lvl = lvl.ActiveToggles().First().GetComponent<Lvl>().LvlSkill;
         list.n = NightToggle.isOn;
 
-        // An even number of rows gives the row count exactly, for example 18 tiles give 4.
-        list.l = (int)(tiles.Count / 4.5f);
+        // Rows alternate 4 and 5 tiles, so rounding up gives the row count: 13 tiles give 3, 18
+        // give 4.
+        list.l = (int)Math.Ceiling(tiles.Count / 4.5f);
         foreach (GameObject obj in tiles) {
             list.list.Add(new SerializableTile((int)obj.GetComponent<Tile>().typeOfTile, obj.transform.rotation));
         }
@@ -200,7 +201,7 @@ public class GenerateLevel : MonoBehaviour {
             if (!hoverOnView(Input.mousePosition)) {
                 RaycastHit hit;
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-                if (Physics.Raycast(ray, out hit)) {
+                if (Physics.Raycast(ray, out hit) && tiles.Contains(hit.transform.gameObject)) {
                     Transform tr = hit.transform;
                     GameObject go = tr.gameObject;
                     // The replacement takes the clicked tile's slot in tiles, which keeps the

@@ -31,8 +31,8 @@ public class TouchManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Call once per frame: touches that begin over a UI element are never recorded, and ended ones
-    /// are dropped by finger ID.
+    /// Call once per frame: touches that begin over a UI element are never recorded, and ended or
+    /// cancelled ones are dropped by finger ID.
     /// </summary>
     public void SetTouch()
     {
@@ -45,7 +45,7 @@ public class TouchManager : MonoBehaviour
                     touches.Add(Input.GetTouch(i).fingerId);
                 }
             }
-            if (Input.GetTouch(i).phase == TouchPhase.Ended)
+            if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
             {
                 touches.Remove(Input.GetTouch(i).fingerId);
             }

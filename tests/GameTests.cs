@@ -47,6 +47,10 @@ public class GameTests
         Assert.Equal(new Vector3(2, 0, -43), Hero);
         Assert.Contains(Engine.FindAll<Level>(), l => l.gameObject.activeInHierarchy && l.Lvl == DifficultyLevel.Hard);
         Assert.True(Engine.FindAll<Level>().Count(l => l.gameObject.activeInHierarchy && l.Lvl != DifficultyLevel.Light) <= 3);
+        Run("touch right", "frames 30", "cancel", "frames 30");
+        Vector3 stopped = Hero;
+        Run("frames 60");
+        Assert.Equal(stopped, Hero);
         NoErrors();
     }
 
@@ -170,6 +174,7 @@ public class GameTests
         Run("press DailyRubyBtn", "press DailyRubyBtn", "press DailyRubyBtn", "press DailyRubyBtn");
         Assert.Equal(30, GameManager.Stats.Ruby);
         Assert.False(Obj("DailyRubyBtn").GetComponent<Button>().interactable);
+        Assert.True(GameManager.Stats.DailyRubiesSecondTimer > DateTimeOffset.Now.ToUnixTimeSeconds() + 86400);
         GameManager.Stats.DailyRubiesSecondTimer = DateTimeOffset.Now.ToUnixTimeSeconds() - 1;
         Run("frames 70");
         Assert.Equal(3, GameManager.Stats.WatchCountForRubyRuby);

@@ -256,9 +256,9 @@ namespace UnityEngine
             touches.Add(new Touch { fingerId = nextFinger++, position = new Vector2(x, y), phase = TouchPhase.Began });
         }
 
-        public static void EndTouches()
+        public static void EndTouches(TouchPhase phase = TouchPhase.Ended)
         {
-            for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Ended };
+            for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = phase };
         }
 
         /// <summary>Moves the cursor and holds the given button (none: all released).</summary>
@@ -275,7 +275,7 @@ namespace UnityEngine
 
         internal static void NextFrame()
         {
-            touches.RemoveAll(t => t.phase == TouchPhase.Ended);
+            touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
             for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Stationary };
             down.Clear();
             scroll = 0;
