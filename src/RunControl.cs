@@ -349,17 +349,17 @@ public class RunControl : MonoBehaviour {
 
 	void setTargetPosition()
 	{
-        bool _isTouchLeft = TouchManager.Instance.GetTouch();
+        bool _isTouchRight = TouchManager.Instance.GetTouch();
 		// In the tutorial, only the side the current step asks for moves the hero. Any other tap
 		// leaves him idle.
-		if(GameManager.Instance.TutorialMode && _isTouchLeft != tutorialEnumeration[tutorialCurrentStep].ToRight)
+		if(GameManager.Instance.TutorialMode && _isTouchRight != tutorialEnumeration[tutorialCurrentStep].ToRight)
 		{
 			AnimateControl.Instance.Run(false);
 			charState = CharState.Idle;
 			return;
 		}
 
-		Vector3 _tempTargetPos = new Vector3(targetPosition.x + (_isTouchLeft ? -dist : dist), targetPosition.y, targetPosition.z - dist);
+		Vector3 _tempTargetPos = new Vector3(targetPosition.x + (_isTouchRight ? -dist : dist), targetPosition.y, targetPosition.z - dist);
 		if(Physics.Raycast(HeroTransform.position, _tempTargetPos - HeroTransform.position, out hit, 2f, wallMask))			
 		{
 			// A layer 8 wall always blocks the step. A layer 24 obstacle blocks it only while the
@@ -512,8 +512,8 @@ public class RunControl : MonoBehaviour {
 		{			
 			// Overlapping quicksand triggers are counted, so only the first one halves the speed.
 			case 14: quicksandCount++; if(quicksandCount == 1){ AnimateControl.Instance.SetHeroSpeed(0.5f); currentSpeed = heroSpeed / 2;}	    break;  
-			case 23: Scorpion _scorpion = collision.GetComponent<Scorpion>();  _scorpion.Attack();  break;
-			case 20: Snake 	  _snake 	= collision.GetComponent<Snake>();		 	_snake.Attack();  break;
+			case 23: collision.GetComponent<Scorpion>().Attack();  break;
+			case 20: collision.GetComponent<Snake>().Attack();  break;
 		}									
 	}
 
