@@ -503,7 +503,6 @@ public class UIManager : MonoBehaviour
     {
         needGoldScreen.SetActive(activate);
         missionSaveScreen.SetActive(!activate);
-        missionSaveScreen.SetActive(!activate);
         if (!activate)
             SaveWindow.Instance.EnableSaveWindow();
     }
@@ -514,7 +513,7 @@ public class UIManager : MonoBehaviour
     /// Opens the shop and rebuilds the close button listeners each time, so callbacks from an
     /// earlier opening never pile up. The optional callback runs before the default close handler.
     /// </summary>
-    void closeShop(UnityEngine.Events.UnityAction callback = null)
+    void openShop(UnityEngine.Events.UnityAction callback = null)
     {
         shopScreen.SetActive(true);
         Store.Instance.SetShopPrices();
@@ -530,7 +529,7 @@ public class UIManager : MonoBehaviour
 
     public void ActivateContinueShop()
     {
-        closeShop(delegate () {
+        openShop(delegate () {
             missionSaveScreen.SetActive(true);
             SaveWindow.Instance.EnableSaveWindow();
             // Restores normal time when going back to the save window from the shop.
@@ -541,7 +540,7 @@ public class UIManager : MonoBehaviour
     public void ActivateShop()
     {
         GameMainUI.SetActive(false);
-        closeShop();
+        openShop();
     }
     #endregion
 
