@@ -35,7 +35,7 @@ public class GameSevice : MonoBehaviour {
 
     public void SendScores(int score) {
         if (Social.localUser.authenticated) {
-            Social.ReportScore(score, "YOUR_LEADERBOARD_ID", (b) => { });
+            Social.ReportScore(score, _scoreboardID, (b) => { });
         }
     }
 
