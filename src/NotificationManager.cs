@@ -25,7 +25,7 @@ public class NotificationManager : MonoBehaviour {
 	TimeSpan hours72 = TimeSpan.FromHours(72);
 	TimeSpan fiveSeconds = TimeSpan.FromSeconds(5);
 
-	Color32 whiteColor = new Color32((byte)0, (byte)0, (byte)0, (byte)0);
+	Color32 clearColor = new Color32(0, 0, 0, 0);
 
     void Awake()
     {
@@ -72,11 +72,11 @@ public class NotificationManager : MonoBehaviour {
 		// nothing to wait for.
 		if(GameManager.Stats.TimeToNextChest > TimeSpan.Zero)
 		{
-            LocalNotification.SendNotification(GameManager.Stats.LastAndroidNotificationId, (long)((int)GameManager.Stats.TimeToNextChest.TotalSeconds), LanguageManager.Instance.GetTextValue(chestAviableTitle), LanguageManager.Instance.GetTextValue(chestAviableDescr), whiteColor, bigIcongString, true, true, true, LocalNotification.NotificationExecuteMode.Inexact);
+            LocalNotification.SendNotification(GameManager.Stats.LastAndroidNotificationId, (long)((int)GameManager.Stats.TimeToNextChest.TotalSeconds), LanguageManager.Instance.GetTextValue(chestAviableTitle), LanguageManager.Instance.GetTextValue(chestAviableDescr), clearColor, bigIcongString, true, true, true, LocalNotification.NotificationExecuteMode.Inexact);
 		}
 
 		// The comeback reminder is always scheduled, 72 hours (259200 seconds) out.
-		LocalNotification.SendNotification(GameManager.Stats.LastAndroidNotificationId + 1, (long)((int)hours72.TotalSeconds), LanguageManager.Instance.GetTextValue(comeBackTitle), LanguageManager.Instance.GetTextValue(comeBackDescr), whiteColor, bigIcongString, true, true, true, LocalNotification.NotificationExecuteMode.Inexact);
+		LocalNotification.SendNotification(GameManager.Stats.LastAndroidNotificationId + 1, (long)((int)hours72.TotalSeconds), LanguageManager.Instance.GetTextValue(comeBackTitle), LanguageManager.Instance.GetTextValue(comeBackDescr), clearColor, bigIcongString, true, true, true, LocalNotification.NotificationExecuteMode.Inexact);
 
 		if(GameManager.Stats.Energy < GameManager.Stats.MaxEnergy)
 		{
@@ -90,17 +90,17 @@ public class NotificationManager : MonoBehaviour {
 
 			if(_energyToSetup > 0)
 			{
-				TimeSpan _fiveMin = TimeSpan.FromMinutes(SaveLoadManager.Instance.MinForRespawnEnergy);
+				TimeSpan _energyInterval = TimeSpan.FromMinutes(SaveLoadManager.Instance.MinForRespawnEnergy);
 				for(int _i = 0; _i < _energyToSetup; _i++)
 				{
-					_time += _fiveMin;
+					_time += _energyInterval;
 				}
 			}
 
 			// Seconds go through int, so a delay over about 68 years would overflow.
 			if(_time > TimeSpan.Zero)
 			{
-                LocalNotification.SendNotification(GameManager.Stats.LastAndroidNotificationId + 2, (long)((int)_time.TotalSeconds), LanguageManager.Instance.GetTextValue(energyTitle), LanguageManager.Instance.GetTextValue(energyDescr), whiteColor, bigIcongString, true, true, true, LocalNotification.NotificationExecuteMode.Inexact);
+                LocalNotification.SendNotification(GameManager.Stats.LastAndroidNotificationId + 2, (long)((int)_time.TotalSeconds), LanguageManager.Instance.GetTextValue(energyTitle), LanguageManager.Instance.GetTextValue(energyDescr), clearColor, bigIcongString, true, true, true, LocalNotification.NotificationExecuteMode.Inexact);
 			}
 		}
 	}
