@@ -66,10 +66,10 @@ public class GenerateLevel : MonoBehaviour {
         if (!isNum(inputField.text) || string.IsNullOrEmpty(inputField.text))
             return;
         int z = 10;
-        int x = System.Convert.ToInt32(inputField.text);
+        int rows = System.Convert.ToInt32(inputField.text);
         // Rows go from z = 10 downward. Odd rows hold 4 tiles at x = -3..3 and even rows 5 at x =
         // -4..4, so 3 rows give 4+5+4 = 13 tiles.
-        for (int i = 1; i <= x; i++) {
+        for (int i = 1; i <= rows; i++) {
             if (i % 2 == 0) {
                 //Instantiate 5 tiles
                 for (int j = 0; j < 5; j++) {
@@ -97,11 +97,11 @@ public class GenerateLevel : MonoBehaviour {
             return;
         SerializableTileList list = JsonConvert.DeserializeObject<SerializableTileList>(File.ReadAllText(filePath));
         int z = 10;
-        bool b = false;
+        bool isEven = false;
         // Tiles are stored flat, so rows are rebuilt with the same 4/5 alternation as Generate,
         // starting with 4. The list order must follow that layout.
         for (int i = 0; i < list.list.Count;) {
-            if (b) {
+            if (isEven) {
                 //Instantiate 5 tiles
                 for (int j = 0; j < 5; j++) {
                     GameObject go = Instantiate(getPrefab((TileEnum)list.list[i].t), new Vector3(-4 + (2 * j), 0, z), list.list[i].Rotation) as GameObject;
@@ -119,7 +119,7 @@ public class GenerateLevel : MonoBehaviour {
                 }
             }
             z--;
-            b = !b;
+            isEven = !isEven;
         }
         lvl.SetAllTogglesOff();
         // The stored lvl value is used as the index, so toggles must be ordered to match it.
@@ -203,14 +203,13 @@ public class GenerateLevel : MonoBehaviour {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out hit) && tiles.Contains(hit.transform.gameObject)) {
                     Transform tr = hit.transform;
-                    GameObject go = tr.gameObject;
                     // The replacement takes the clicked tile's slot in tiles, which keeps the
                     // saved order and row layout. Its rotation resets to 45 degrees.
-                    int index = tiles.IndexOf(go);
-                    GameObject go2 = Instantiate(returnObj(), tr.position, Quaternion.Euler(0, 45, 0)) as GameObject;
-                    go2.transform.SetParent(parent);
+                    int index = tiles.IndexOf(tr.gameObject);
+                    GameObject go = Instantiate(returnObj(), tr.position, Quaternion.Euler(0, 45, 0)) as GameObject;
+                    go.transform.SetParent(parent);
                     Destroy(tr.gameObject);
-                    tiles[index] = go2;
+                    tiles[index] = go;
                 }
             }
         }
