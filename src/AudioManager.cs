@@ -34,8 +34,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayConstantSound(string name)
     {
-        Sounds sound = find(name);
-        sound.Source.Play();
+        find(name).Source.Play();
     }
 
     public void PlayRandomSound(string name)

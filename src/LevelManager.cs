@@ -177,7 +177,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public float CurrentProgress()
     {
-        return (float)GameManager.Stats.Points / (float)currentLenght;
+        return (float)GameManager.Stats.Points / currentLenght;
     }
 
     public void ReactivateMissionTile()
