@@ -27,8 +27,8 @@ public class DailyBonusButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Once a second: when the clock has passed the timer, the watches come back and the timer
-    /// moves a day on.
+    /// Once a second: when the watches are used up and the clock has passed the timer, they come
+    /// back and the timer is set to now; the last watch in ShowADS moves it a day on.
     /// </summary>
     void Update()
     {
@@ -39,10 +39,10 @@ public class DailyBonusButton : MonoBehaviour
         }
         currTime = udpateTime;
         long now = System.DateTimeOffset.Now.ToUnixTimeSeconds();
-        if (now >= GameManager.Stats.DailyRubiesSecondTimer)
+        if (GameManager.Stats.WatchCountForRubyRuby == 0 && now >= GameManager.Stats.DailyRubiesSecondTimer)
         {
             GameManager.Stats.WatchCountForRubyRuby = ADSManager.Instance.MaxWatchAdsRuby;
-            GameManager.Stats.DailyRubiesSecondTimer = now + secondsInDay;
+            GameManager.Stats.DailyRubiesSecondTimer = now;
         }
         RecalcAvailable();
     }

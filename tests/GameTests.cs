@@ -174,7 +174,7 @@ public class GameTests
         Run("press DailyRubyBtn", "press DailyRubyBtn", "press DailyRubyBtn", "press DailyRubyBtn");
         Assert.Equal(30, GameManager.Stats.Ruby);
         Assert.False(Obj("DailyRubyBtn").GetComponent<Button>().interactable);
-        Assert.True(GameManager.Stats.DailyRubiesSecondTimer > DateTimeOffset.Now.ToUnixTimeSeconds() + 86400);
+        Assert.InRange(GameManager.Stats.DailyRubiesSecondTimer - DateTimeOffset.Now.ToUnixTimeSeconds(), 86300, 86400);
         GameManager.Stats.DailyRubiesSecondTimer = DateTimeOffset.Now.ToUnixTimeSeconds() - 1;
         Run("frames 70");
         Assert.Equal(3, GameManager.Stats.WatchCountForRubyRuby);
